@@ -19,4 +19,16 @@ namespace Loaf.PPFx.Ocean
         /// </summary>
         public FloatParameter oceanHeight = new FloatParameter { value = 0 };
     }
+
+    public sealed class OceanRenderer : PostProcessEffectRenderer<Ocean>
+    {
+        public override void Render(PostProcessRenderContext context)
+        {
+            var sheet = context.propertySheets.Get(Shader.Find("Hidden/Custom/Ocean"));
+            sheet.properties.SetFloat("_Scale", settings.scale);
+            sheet.properties.SetFloat("_PatternBlend", settings.patternBlend);
+            sheet.properties.SetFloat("_OceanHeight", settings.oceanHeight);
+            context.command.BlitFullscreenTriangle(context.source, context.destination, sheet, 0);
+        }
+    }
 }

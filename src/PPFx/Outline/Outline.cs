@@ -17,4 +17,15 @@ namespace Loaf.PPFx.Outline
         [Range(0,1)]
         public FloatParameter patternBlend = new FloatParameter { value = 0.4f };
     }
+
+    public sealed class OutlineRenderer : PostProcessEffectRenderer<Outline>
+    {
+        public override void Render(PostProcessRenderContext context)
+        {
+            var sheet = context.propertySheets.Get(Shader.Find("Hidden/Custom/Outline"));
+            sheet.properties.SetFloat("_Scale", settings.scale);
+            sheet.properties.SetFloat("_PatternBlend", settings.patternBlend);
+            context.command.BlitFullscreenTriangle(context.source, context.destination, sheet, 0);
+        }
+    }
 }
