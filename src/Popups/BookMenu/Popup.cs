@@ -51,7 +51,7 @@ public class Popup : MonoBehaviour   {
 		timeAnimation.SetLengthInSeconds( 1 );
 		timeAnimation.OnAnimationUpdate += OnAnimationUpdate;
         timeAnimation.SetDirection(-1, true);
-		timeAnimation.OnAnimationComplete += OnAimationComplete;
+		timeAnimation.OnAnimationComplete += OnAnimationComplete;
         // The page sound is taken from an AudioSource on this same object.
         aus = GetComponent<AudioSource>();
     }
@@ -140,7 +140,7 @@ public class Popup : MonoBehaviour   {
 	}
 
 
-	public void OnAimationComplete()
+	public void OnAnimationComplete()
 	{
 		// Only a finished close unloads the popup, which leads to OnDestroy.
 		if ( timeAnimation.GetDirection()==-1 ) {

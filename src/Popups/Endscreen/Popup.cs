@@ -40,7 +40,7 @@ public class Popup : MonoBehaviour   {
 		timeAnimation.OnAnimationUpdate += OnAnimationUpdate;
         // Starts fully closed at once so nothing shows before PostAwake opens it.
         timeAnimation.SetDirection(-1, true);
-		timeAnimation.OnAnimationComplete += OnAimationComplete;
+		timeAnimation.OnAnimationComplete += OnAnimationComplete;
     }
 
 	public void PostAwake()
@@ -99,7 +99,7 @@ public class Popup : MonoBehaviour   {
 	}
 
 
-	public void OnAimationComplete()
+	public void OnAnimationComplete()
 	{
 		// Only a finished close unloads the popup; a finished open leaves it up.
 		if ( timeAnimation.GetDirection()==-1 ) {
