@@ -33,8 +33,6 @@ public class Popup : MonoBehaviour   {
 
 		mr = transform.Find("Fade").GetComponent<MeshRenderer>();
 
-		Transform t = transform.Find("BookRenderer");
-
 		timeAnimation = gameObject.AddComponent<TimeAnimation>();
 		timeAnimation.SetLengthInSeconds( 1 );
 		timeAnimation.OnAnimationUpdate += OnAnimationUpdate;
